@@ -1,0 +1,7 @@
+namespace Clients.MineTra.Interfaces
+{
+    public interface IPingClient
+    {
+        void SendPing();
+    }
+}

@@ -1,0 +1,10 @@
+using Clients.MineTra.Models.Response;
+using RestSharp;
+
+namespace Clients.MineTra.Interfaces
+{
+    public interface ISettingsClient
+    {
+        RestResponse<SettingsData> GetSettings();
+    }
+}
