@@ -16,8 +16,8 @@ namespace Clients.MineTra.Tests
     /// </summary>
     public class ConversionTests
     {
-        private static readonly ProductCategory Soups = new ProductCategory { Name = "Супы" };
-        private static readonly Product Borscht = new Product { Number = "101", Name = "Борщ", Category = Soups };
+        internal static readonly ProductCategory Soups = new ProductCategory { Name = "Супы" };
+        internal static readonly Product Borscht = new Product { Number = "101", Name = "Борщ", Category = Soups };
 
         /// <summary>
         /// Сериализация так же, как её делает клиент (Newtonsoft через RestSharp)
@@ -27,7 +27,7 @@ namespace Clients.MineTra.Tests
             return JObject.Parse(new JsonNetSerializer().Serialize(value));
         }
 
-        private static Order HallOrder(OrderStatus status, params IOrderRootItem[] items)
+        internal static Order HallOrder(OrderStatus status, params IOrderRootItem[] items)
         {
             return new Order
             {
@@ -36,6 +36,24 @@ namespace Clients.MineTra.Tests
                 Status = status,
                 OrderType = new OrderType { OrderServiceType = OrderServiceTypes.Common },
                 Items = items
+            };
+        }
+
+        internal static DeliveryOrder NewDeliveryOrder()
+        {
+            return new DeliveryOrder
+            {
+                Number = 12,
+                Revision = 1,
+                Status = OrderStatus.Bill,
+                OrderType = new OrderType { OrderServiceType = OrderServiceTypes.DeliveryByCourier },
+                DeliveryStatus = DeliveryStatus.New,
+                CreateTime = new DateTime(2026, 12, 10, 11, 0, 0),
+                DeliveryId = Guid.NewGuid(),
+                ExpectedDeliverTime = new DateTime(2026, 12, 10, 13, 30, 0),
+                Duration = TimeSpan.FromMinutes(30),
+                Address = new Address { Street = new Street { Name = "Тверская", City = new City { Name = "Москва" } }, House = "1", Entrance = "2" },
+                Items = new IOrderRootItem[] { new OrderProductItem { Product = Borscht, Amount = 1 } }
             };
         }
 
@@ -108,20 +126,7 @@ namespace Clients.MineTra.Tests
         [Fact]
         public void DeliveryOrderCarriesDeliveryFieldsAndAddress()
         {
-            var order = new DeliveryOrder
-            {
-                Number = 12,
-                Revision = 1,
-                Status = OrderStatus.Bill,
-                OrderType = new OrderType { OrderServiceType = OrderServiceTypes.DeliveryByCourier },
-                DeliveryStatus = DeliveryStatus.New,
-                CreateTime = new DateTime(2026, 12, 10, 11, 0, 0),
-                DeliveryId = Guid.NewGuid(),
-                ExpectedDeliverTime = new DateTime(2026, 12, 10, 13, 30, 0),
-                Duration = TimeSpan.FromMinutes(30),
-                Address = new Address { Street = new Street { Name = "Тверская", City = new City { Name = "Москва" } }, House = "1", Entrance = "2" },
-                Items = new IOrderRootItem[] { new OrderProductItem { Product = Borscht, Amount = 1 } }
-            };
+            var order = NewDeliveryOrder();
 
             var json = Sent(OrderSummary.FromIikoOrder(order));
 
