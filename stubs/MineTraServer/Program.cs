@@ -4,6 +4,8 @@
 //         [--point-id <ИД точки>] [--update-menu-enabled true|false]
 using System;
 using System.Collections.Concurrent;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -19,6 +21,7 @@ MineTraServer.Create(args).Run();
 public class MineTraServer
 {
     private const string Api = "/api/v1/plugins/";
+    private static readonly JsonSerializerOptions Readable = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     public int PausedFor { get; private set; }
     public int BoostedFor { get; private set; }
@@ -82,15 +85,15 @@ public class MineTraServer
                 server.Orders[(string)order["id"]] = order;
             }
 
-            return server.Change(context, $"{added} orders inserted, {orders.Count - added} replaced: {orders.ToJsonString()}");
+            return server.Change(context, $"{added} orders inserted, {orders.Count - added} replaced: {orders.ToJsonString(Readable)}");
         });
         app.MapPut(Api + "menu/categories", (HttpContext context, JsonObject body) =>
             body["categories"] is JsonArray categories
-                ? server.Change(context, $"{(server.Categories = categories).Count} categories: {categories.ToJsonString()}")
+                ? server.Change(context, $"{(server.Categories = categories).Count} categories: {categories.ToJsonString(Readable)}")
                 : Results.BadRequest("categories are required"));
         app.MapPut(Api + "menu/items", (HttpContext context, JsonObject body) =>
             body["items"] is JsonArray items
-                ? server.Change(context, $"{(server.Items = items).Count} items: {items.ToJsonString()}")
+                ? server.Change(context, $"{(server.Items = items).Count} items: {items.ToJsonString(Readable)}")
                 : Results.BadRequest("items are required"));
 
         app.MapPatch(Api + "ping", (HttpContext context) =>
