@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using Clients.MineTra.Clients;
 using Clients.MineTra.Models;
 using Clients.MineTra.Models.Order;
@@ -72,7 +73,7 @@ namespace Clients.MineTra.Tests
         }
 
         [Fact]
-        public async System.Threading.Tasks.Task CheckConnectionMovesClientToNewServer()
+        public async Task CheckConnectionMovesClientToNewServer()
         {
             await using var second = await ServerFixture.Start("point-2");
 
