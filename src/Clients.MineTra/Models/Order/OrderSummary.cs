@@ -195,9 +195,9 @@ namespace Clients.MineTra.Models.Order
 
         private string GetStringAddress(IAddress address)
         {
-            if (address is IAddress deliveryAddress)
+            if (address != null)
             {
-                return string.Format("г. {0}, {1} {2} {3}", deliveryAddress.Street.City.Name ?? "", deliveryAddress.Street.Name ?? "", deliveryAddress.House ?? "", deliveryAddress.Entrance ?? "");
+                return string.Format("г. {0}, {1} {2} {3}", address.Street.City.Name ?? "", address.Street.Name ?? "", address.House ?? "", address.Entrance ?? "");
             }
 
             return null;
